@@ -543,11 +543,9 @@ namespace GeocodeUserModify
                             fieldNamesNode.m_OutPostCode = "";
                         }
 
-                        // cnt starts at 1 and is incremented before each read, so reading
-                        // m_MaxRecords records leaves cnt at m_MaxRecords + 1 only if the loop
-                        // never broke early. A file with exactly 5000 records exits with cnt =
-                        // 5001 without ever hitting end of file, and is rejected as too many.
-                        int cnt = 1;
+                        // Up to m_MaxRecords + 1 records are read, so one record past the limit
+                        // is enough to reject the file as too many.
+                        int cnt = 0;
                         while (cnt <= m_MaxRecords)
                         {
                             ++cnt;
@@ -577,7 +575,7 @@ namespace GeocodeUserModify
                             RecordList.AddLast(tempNode);
                         }
 
-                        if (cnt > m_MaxRecords)
+                        if (RecordList.Count > m_MaxRecords)
                         {
                             String message = "It contains too many records.\n\nThe input must be limited to ";
                             message += m_MaxRecords.ToString();
