@@ -89,7 +89,7 @@ namespace GeocodeUserModify
                 // "123" + " N" + " MAIN" + " ST" gives "123 N MAIN ST", and absent or empty nodes
                 // add nothing.
                 tempString = " ";
-                tempString += inNode.InnerXml;
+                tempString += inNode.InnerText;
             }
             return tempString;
         }
@@ -185,6 +185,8 @@ namespace GeocodeUserModify
                                         // input record; this ID is the key under which an accepted
                                         // match is stored.
                                         tempRec.m_OutRecordID = currentNode.Value.m_OrigRecordID;
+                                        // parts that the candidate lacks are written out empty
+                                        tempRec.m_OutCityLine = tempRec.m_OutState = tempRec.m_OutPostCode = "";
 
                                         CommonNode = Address.SelectSingleNode("CommonFields");
                                         if (null != CommonNode)
@@ -202,7 +204,7 @@ namespace GeocodeUserModify
                                             XmlNode tempNode2 = CommonNode.SelectSingleNode("HouseNumber");
                                             if (null != tempNode2)
                                             {
-                                                tempRec.m_OutAddressLine = tempNode2.InnerXml;
+                                                tempRec.m_OutAddressLine = tempNode2.InnerText;
                                             }
                                             tempNode2 = CommonNode.SelectSingleNode("StreetPreDir");
                                             tempRec.m_OutAddressLine += AddToAddressString(tempNode2);
@@ -252,7 +254,7 @@ namespace GeocodeUserModify
                                                 tempNode2 = CommonNode.SelectSingleNode("LastLine");
                                                 if (null != tempNode2)
                                                 {
-                                                    tempRec.m_OutCityLine = tempNode2.InnerXml;
+                                                    tempRec.m_OutCityLine = tempNode2.InnerText;
                                                 }
 
                                                 // finish up result string
@@ -263,7 +265,7 @@ namespace GeocodeUserModify
                                                 tempNode2 = CommonNode.SelectSingleNode("City");
                                                 if (null != tempNode2)
                                                 {
-                                                    tempRec.m_OutCityLine = tempNode2.InnerXml;
+                                                    tempRec.m_OutCityLine = tempNode2.InnerText;
 
                                                     // finish up result string
                                                     tempAdd += tempRec.m_OutCityLine;
@@ -272,7 +274,7 @@ namespace GeocodeUserModify
                                                 tempNode2 = CommonNode.SelectSingleNode("StateAbbrev");
                                                 if (null != tempNode2)
                                                 {
-                                                    tempRec.m_OutState = tempNode2.InnerXml;
+                                                    tempRec.m_OutState = tempNode2.InnerText;
                                                     tempAdd += ", ";
                                                     tempAdd += tempRec.m_OutState;
                                                 }
@@ -280,7 +282,7 @@ namespace GeocodeUserModify
                                                 tempNode2 = CommonNode.SelectSingleNode("Zip");
                                                 if (null != tempNode2)
                                                 {
-                                                    tempRec.m_OutPostCode = tempNode2.InnerXml;
+                                                    tempRec.m_OutPostCode = tempNode2.InnerText;
                                                     tempAdd += " ";
                                                     tempAdd += tempRec.m_OutPostCode;
                                                 }
@@ -712,11 +714,12 @@ namespace GeocodeUserModify
 
         System.Windows.Forms.Timer firstDisplayTimer;
         /// <summary>
-        /// The timer is a one-shot: it is disposed on its first tick so the first geocode runs
-        /// exactly once.
+        /// The timer is a one-shot: it is stopped before the geocode, so a message box shown by
+        /// it can't let the timer tick again, and disposed after it.
         /// </summary>
         private void RunFirstGeocode(object obj, EventArgs eArgs)
         {
+            firstDisplayTimer.Stop();
             GeocodeCurrentAddress();
             firstDisplayTimer.Dispose();
             firstDisplayTimer = null;
