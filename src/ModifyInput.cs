@@ -416,32 +416,17 @@ namespace GeocodeUserModify
 
         private void FillInputEditFields()
         {
-            Object temp;
-            temp = currentNode.Value.m_OrigAddressLine;
-            originalAddText.Text = (String)temp;
-
-            temp = currentNode.Value.m_EditAddressLine;
-            addressEditText.Text = (String)temp;
-
-            temp = currentNode.Value.m_OrigCityLine;
-            originalCityText.Text = (String)temp;
-
-            temp = currentNode.Value.m_EditCityLine;
-            cityEditText.Text = (String)temp;
+            originalAddText.Text = currentNode.Value.m_OrigAddressLine;
+            addressEditText.Text = currentNode.Value.m_EditAddressLine;
+            originalCityText.Text = currentNode.Value.m_OrigCityLine;
+            cityEditText.Text = currentNode.Value.m_EditCityLine;
 
             if (m_LargeFieldSet == m_numFields)
             { // must be 5 fields
-                temp = currentNode.Value.m_OrigState;
-                originalStateText.Text = (String)temp;
-
-                temp = currentNode.Value.m_EditState;
-                stateEditText.Text = (String)temp;
-
-                temp = currentNode.Value.m_OrigPostCode;
-                originalPostcodeText.Text = (String)temp;
-
-                temp = currentNode.Value.m_EditPostCode;
-                postcodeEditText.Text = (String)temp;
+                originalStateText.Text = currentNode.Value.m_OrigState;
+                stateEditText.Text = currentNode.Value.m_EditState;
+                originalPostcodeText.Text = currentNode.Value.m_OrigPostCode;
+                postcodeEditText.Text = currentNode.Value.m_EditPostCode;
             }
             else
             { // only 3 fields
