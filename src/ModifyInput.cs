@@ -608,21 +608,20 @@ namespace GeocodeUserModify
             {
                 using (System.IO.StreamWriter outFile = new System.IO.StreamWriter(m_outFileName))
                 {
-                    char[] commaChar = new char[] { ',' };
                     string RecordString;
 
                     // The header line is written unquoted from the input field names, while data
                     // rows are quoted.
                     RecordString = fieldNamesNode.m_OutRecordID;
-                    RecordString += commaChar.GetValue(0);
+                    RecordString += ',';
                     RecordString += fieldNamesNode.m_OutAddressLine;
-                    RecordString += commaChar.GetValue(0);
+                    RecordString += ',';
                     RecordString += fieldNamesNode.m_OutCityLine;
                     if (m_LargeFieldSet == m_numFields)
                     {
-                        RecordString += commaChar.GetValue(0);
+                        RecordString += ',';
                         RecordString += fieldNamesNode.m_OutState;
-                        RecordString += commaChar.GetValue(0);
+                        RecordString += ',';
                         RecordString += fieldNamesNode.m_OutPostCode;
                     }
                     outFile.WriteLine(RecordString);
@@ -636,15 +635,15 @@ namespace GeocodeUserModify
                             OutputRecordNode tempOutNode = (OutputRecordNode)tempDicEntry.Value;
 
                             RecordString = QuoteTextForOutput(tempOutNode.m_OutRecordID);
-                            RecordString += commaChar.GetValue(0);
+                            RecordString += ',';
                             RecordString += QuoteTextForOutput(tempOutNode.m_OutAddressLine);
-                            RecordString += commaChar.GetValue(0);
+                            RecordString += ',';
                             RecordString += QuoteTextForOutput(tempOutNode.m_OutCityLine);
                             if (m_LargeFieldSet == m_numFields)
                             {
-                                RecordString += commaChar.GetValue(0);
+                                RecordString += ',';
                                 RecordString += QuoteTextForOutput(tempOutNode.m_OutState);
-                                RecordString += commaChar.GetValue(0);
+                                RecordString += ',';
                                 RecordString += QuoteTextForOutput(tempOutNode.m_OutPostCode);
                             }
                             outFile.WriteLine(RecordString);
@@ -671,19 +670,18 @@ namespace GeocodeUserModify
             {
                 using (System.IO.StreamWriter outFile = new System.IO.StreamWriter(m_outFileName))
                 {
-                    char[] commaChar = new char[] { ',' };
                     string RecordString;
 
                     // With no input file, an output holding only a five-field header is written so
                     // that a consumer still finds an output file.
                     RecordString = "RecordID_Temp";
-                    RecordString += commaChar.GetValue(0);
+                    RecordString += ',';
                     RecordString += "Address";
-                    RecordString += commaChar.GetValue(0);
+                    RecordString += ',';
                     RecordString += "City";
-                    RecordString += commaChar.GetValue(0);
+                    RecordString += ',';
                     RecordString += "State";
-                    RecordString += commaChar.GetValue(0);
+                    RecordString += ',';
                     RecordString += "ZIP";
                     outFile.WriteLine(RecordString);
 
