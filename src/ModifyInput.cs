@@ -502,7 +502,7 @@ namespace GeocodeUserModify
             {
                 try
                 {
-                    DataWrapC.FieldInfo addressField;
+                    DataWrapC.FieldInfo fieldInfo;
                     m_numFields = inFileWrapper.GetNumFields();
 
                     // Only three-field (ID, first line, last line) or five-field (ID, address,
@@ -510,19 +510,19 @@ namespace GeocodeUserModify
                     // kept to write the output header in the same layout.
                     if ((m_SmallFieldSet == m_numFields) || (m_LargeFieldSet == m_numFields))
                     {
-                        addressField = inFileWrapper.GetFieldInfo(0);
-                        fieldNamesNode.m_OutRecordID = addressField.strFieldName;
-                        addressField = inFileWrapper.GetFieldInfo(1);
-                        fieldNamesNode.m_OutAddressLine = addressField.strFieldName;
-                        addressField = inFileWrapper.GetFieldInfo(2);
-                        fieldNamesNode.m_OutCityLine = addressField.strFieldName;
+                        fieldInfo = inFileWrapper.GetFieldInfo(0);
+                        fieldNamesNode.m_OutRecordID = fieldInfo.strFieldName;
+                        fieldInfo = inFileWrapper.GetFieldInfo(1);
+                        fieldNamesNode.m_OutAddressLine = fieldInfo.strFieldName;
+                        fieldInfo = inFileWrapper.GetFieldInfo(2);
+                        fieldNamesNode.m_OutCityLine = fieldInfo.strFieldName;
 
                         if (m_LargeFieldSet == m_numFields)
                         {
-                            addressField = inFileWrapper.GetFieldInfo(3);
-                            fieldNamesNode.m_OutState = addressField.strFieldName;
-                            addressField = inFileWrapper.GetFieldInfo(4);
-                            fieldNamesNode.m_OutPostCode = addressField.strFieldName;
+                            fieldInfo = inFileWrapper.GetFieldInfo(3);
+                            fieldNamesNode.m_OutState = fieldInfo.strFieldName;
+                            fieldInfo = inFileWrapper.GetFieldInfo(4);
+                            fieldNamesNode.m_OutPostCode = fieldInfo.strFieldName;
                         }
                         else
                         {
