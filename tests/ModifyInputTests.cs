@@ -83,7 +83,7 @@ public class ModifyInputTests : IDisposable
         return new[] { m_FiveFieldHeader, "1,123 North Main Street,Springfield,IL,62701", "2,500 Pine Avenue,Seattle,WA,98101" };
     }
 
-    // job 1
+    // loading the input
     [Fact]
     public void FiveFieldInputShowsFirstRecord()
     {
@@ -134,7 +134,7 @@ public class ModifyInputTests : IDisposable
         Assert.Equal("1  out of 5000 total records.", Find("recordNumberInfoLabel").Text);
     }
 
-    // job 2
+    // geocoding
     [Fact]
     public void FirstGeocodeListsTheCandidatesAndSelectsTheFirst()
     {
@@ -171,7 +171,7 @@ public class ModifyInputTests : IDisposable
         Assert.False(Find("acceptButton").Enabled);
     }
 
-    // job 3
+    // moving between records
     [Fact]
     public void NextThenPrevKeepsWhatWasTyped()
     {
@@ -193,7 +193,7 @@ public class ModifyInputTests : IDisposable
         Assert.True(Find("nextAddressButton").Enabled);
     }
 
-    // job 4
+    // reverting the edits
     [Fact]
     public void RevertRestoresTheOriginal()
     {
@@ -204,7 +204,7 @@ public class ModifyInputTests : IDisposable
         AssertEditBoxes("123 North Main Street", "Springfield", "IL", "62701");
     }
 
-    // job 5
+    // accepting a candidate
     [Fact]
     public void AcceptMovesOnAndClearsTheBoxesAfterTheLastRecord()
     {
@@ -224,7 +224,7 @@ public class ModifyInputTests : IDisposable
         Assert.False(Find("acceptButton").Enabled);
     }
 
-    // job 6
+    // finishing
     [Fact]
     public void FinishedWritesTheAcceptedCandidatesQuotedAndDeletesTheInput()
     {
